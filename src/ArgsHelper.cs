@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 
 namespace OODoc2Pdf
@@ -38,7 +39,7 @@ namespace OODoc2Pdf
             bNoExit = !String.IsNullOrEmpty(Array.Find(args, FindNoExitArg));
 
             //source
-            if (!initSourceArg(sQuellDateien, ref sSources))
+            if (!initSourceArg(sQuellDateien, ref sSources) && !initSourcePathArg(sSourcePath, ref sSources))
             {
                 return false;
             }
@@ -69,6 +70,19 @@ namespace OODoc2Pdf
             sSources = sTempSource.Split(cCharsDelimiter);
 
             return (sSources.Length != 0);
+        }
+
+        private static bool initSourcePathArg(String sSourcePath, ref string[] sSources)
+        {
+            if (String.IsNullOrEmpty(sSourcePath) || !Directory.Exists(sSourcePath))
+            {
+                return false;
+            }
+
+            sSources = Array.ConvertAll(Directory.GetFiles(sSourcePath), Path.GetFileName);
+            Array.Sort(sSources, StringComparer.Ordinal);
+
+            return true;
         }
 
 

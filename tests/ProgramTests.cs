@@ -93,10 +93,27 @@ namespace OODoc2Pdf.Tests
         }
 
         [Fact]
+        public void SourcePathAloneConvertsTheFilesOfThatFolder()
+        {
+            string sOutput = Path.Combine(sDir, "all.pdf");
+            string sFolder = Path.Combine(sDir, "docs");
+            Directory.CreateDirectory(sFolder);
+
+            Assert.Equal(-2, run("-sourcepath:" + sFolder, "-output:" + sOutput));
+            Assert.Contains("No sources are defined.", sPrinted);
+
+            write(Path.Combine("docs", "a.txt"), 30);
+            write(Path.Combine("docs", "b.txt"), 30);
+            Assert.Equal(2, run("-sourcepath:" + sFolder, "-output:" + sOutput));
+            Assert.StartsWith("%PDF", File.ReadAllText(sOutput));
+        }
+
+        [Fact]
         public void WithoutSourceTheUsageIsPrinted()
         {
             Assert.Equal(-1, run());
             Assert.Equal(-1, run("-output:" + Path.Combine(sDir, "out.pdf")));
+            Assert.Equal(-1, run("-sourcepath:" + Path.Combine(sDir, "missing"), "-output:" + Path.Combine(sDir, "out.pdf")));
             Assert.Contains("usage:", sPrinted);
         }
 
