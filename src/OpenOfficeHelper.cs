@@ -116,7 +116,7 @@ namespace OODoc2Pdf
         /// <returns></returns>
         internal static string convertPath(string file)
         {
-            if (String.IsNullOrEmpty(System.IO.Path.GetDirectoryName(file)))
+            if (!System.IO.Path.IsPathRooted(file))
             {
                 file = Environment.CurrentDirectory + System.IO.Path.DirectorySeparatorChar + file;
             }

@@ -67,6 +67,21 @@ namespace OODoc2Pdf.Tests
 
             Assert.Equal(3, run("-source:" + write("a.txt", 120), "-sourcepath:" + sDir, "-output:" + sOutput));
             Assert.StartsWith("%PDF", File.ReadAllText(sOutput));
+
+            // relative paths with a folder part start at the current directory
+            Directory.CreateDirectory(Path.Combine(sDir, "sub", "docs"));
+            write(Path.Combine("sub", "docs", "b.txt"), 60);
+            string sCurrent = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = sDir;
+            try
+            {
+                Assert.Equal(2, run("-source:b.txt", "-sourcepath:" + Path.Combine("sub", "docs"), "-output:" + Path.Combine("sub", "out.pdf")));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = sCurrent;
+            }
+            Assert.True(File.Exists(Path.Combine(sDir, "sub", "out.pdf")));
         }
 
         [Fact]

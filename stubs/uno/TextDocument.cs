@@ -28,10 +28,10 @@ namespace uno.util
             lines = new List<string>(readLines(sURL));
         }
 
-        // the office's URLs are "file:///" followed by the path
+        // the office's URLs are "file://" followed by the path from the root
         private static string toPath(string sURL)
         {
-            return Uri.UnescapeDataString(sURL.Substring("file:///".Length));
+            return Uri.UnescapeDataString(sURL.Substring("file://".Length));
         }
 
         private static string[] readLines(string sURL)
