@@ -21,7 +21,7 @@ namespace OODoc2Pdf
 
         public static int convert(String[] sSources, ArgsDictionary argsDic)
         {
-            int result = (int)0;
+            int result = 0;
 
             if (sSources == null || sSources.Length == 0)
             {
@@ -72,7 +72,7 @@ namespace OODoc2Pdf
                         xComponent = initDocument(xLoader, OpenOfficeHelper.
                             convertPath(sb.ToString()));
 
-                        result = (int)1;
+                        result = 1;
 
                         //text
                         xDocText = xComponent as XTextDocument;
@@ -135,18 +135,18 @@ namespace OODoc2Pdf
                 }
             }
 
-            return (int)result;
+            return result;
         }
 
 
         private static XComponent initDocument(XComponentLoader xLoader, String sFile)
         {
-            return xLoader.loadComponentFromURL(sFile, "_default", (int)0, new PropertyValue[] { });            
+            return xLoader.loadComponentFromURL(sFile, "_default", 0, new PropertyValue[] { });            
         }
 
         private static XComponent initDocument(XComponentLoader xLoader, String sFile, String sTarget)
         {
-            return xLoader.loadComponentFromURL(sFile, sTarget, (int)0, new PropertyValue[] { });
+            return xLoader.loadComponentFromURL(sFile, sTarget, 0, new PropertyValue[] { });
         }
 
 

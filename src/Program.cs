@@ -41,7 +41,7 @@ namespace OODoc2Pdf
 
             try
             {
-                nPages = (int)OpenOffice.convert(sSources, dic);
+                nPages = OpenOffice.convert(sSources, dic);
             }
             catch (BaseException ex)
             {
@@ -57,7 +57,7 @@ namespace OODoc2Pdf
                 nPages = (int)Errorcode.postCheckInvalid;
             }
 
-            return (int)nPages;
+            return nPages;
 
         }
     }//class Program
