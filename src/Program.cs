@@ -5,7 +5,7 @@ namespace OODoc2Pdf
     internal class Program
     {
         public enum Errorcode : int { preCheckInvalid = -1, postCheckInvalid = -2 };
-        public const string sMessageArgs = "OODoc2Pdf Copyright (C) 2008 Jane Doe <jane.doe@mail.example>\nThis program comes with ABSOLUTELY NO WARRANTY;\nThis is free software, and you are welcome to redistribute it\nunder certain conditions.\n\nusage:\nOODoc2Pdf -source:\u003Cfile>[|\u003Cfile>] -output:\u003Cfile> [-noexit]\nOODoc2Pdf -sourcepath:<path> -output:\u003Cfile> [-noexit]";
+        public const string sMessageArgs = "OODoc2Pdf Copyright (C) 2008 Jane Doe <jane.doe@mail.example>\nThis program comes with ABSOLUTELY NO WARRANTY;\nThis is free software, and you are welcome to redistribute it\nunder certain conditions.\n\nusage:\nOODoc2Pdf -source:<file>[|<file>] -output:<file> [-noexit]\nOODoc2Pdf -sourcepath:<path> -output:<file> [-noexit]";
 
         static int Main(string[] args)
         {
