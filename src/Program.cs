@@ -21,7 +21,7 @@ namespace OODoc2Pdf
             if (!ArgsHelper.isValid(args, ref sSources, ref sOutput, ref sSourcePath, ref bNoExit))
             {
                 Console.WriteLine(Program.sMessageArgs);
-                return -1;
+                return (int)Errorcode.preCheckInvalid;
             }
 
             ArgsDictionary dic = new ArgsDictionary();
